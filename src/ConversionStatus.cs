@@ -1,6 +1,5 @@
 namespace HCW2VideoDecoder
 {
-    using System;
     using System.Collections.Generic;
 
     /// <summary>

@@ -32,6 +32,7 @@ namespace HCW2VideoDecoder.Tests
             Assert.Equal(32, output.Width);
             Assert.Equal(16, output.Height);
             Assert.Equal(2, output.FrameIndex.Count);
+            Assert.Equal(TestAvi.MicroSecPerFrame, HCW2Reader.GetDecodeHeader(outputFile).MicroSecPerFrame);
 
             byte[] expected = HCW2Processor.GetYV12LumaPlane(HCW2Processor.GetPlaneY(Frame0, 32, 16), 32, 16)
                 .Concat(HCW2Processor.GetYV12ChromaPlane(HCW2Processor.GetPlaneV(Frame0, 32, 16), 32, 16))

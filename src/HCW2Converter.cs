@@ -28,7 +28,8 @@ namespace HCW2VideoDecoder
             int frameCount = reader.FrameIndex.Count;
 
             // Every frame chunk is 8 header bytes and one YV12 frame; every index entry 16 bytes.
-            int hdrlSize = 4 + (8 + 56) + 8 + 4 + (8 + 56) + (8 + 40);
+            int strlSize = 4 + (8 + 56) + (8 + 40);
+            int hdrlSize = 4 + (8 + 56) + (8 + strlSize);
             int moviSize = 4 + (frameCount * (8 + frameSize));
             int idx1Size = frameCount * 16;
 
@@ -58,7 +59,7 @@ namespace HCW2VideoDecoder
             writer.Write(new byte[16]);         // reserved
 
             WriteFourCC(writer, "LIST");
-            writer.Write(4 + (8 + 56) + (8 + 40));
+            writer.Write(strlSize);
             WriteFourCC(writer, "strl");
 
             // Stream header: one frame every microSecPerFrame microseconds

@@ -46,14 +46,14 @@ namespace HCW2VideoDecoder
 
             m_conversionStatus.AddLogEntry("[Info] --- Starting To Index Frames ---");
 
+            RiffParser riffParser = new RiffParser();
+
             try
             {
                 DecodeHeader decodeHeader = GetDecodeHeader(m_inputFileName);
 
                 m_width = decodeHeader.Width;
                 m_height = decodeHeader.Height;
-
-                RiffParser riffParser = new RiffParser();
 
                 riffParser.OpenFile(m_inputFileName);
 
@@ -92,7 +92,7 @@ namespace HCW2VideoDecoder
                             else if (string.Compare(elementType, RiffParser.LIST4CC) == 0)
                             {
                                 m_conversionStatus.AddLogEntry(string.Format("[Info] Found LIST Element, Type: {0}, Length: {1}, Position: {2}", RiffParser.FromFourCC(listType), length, riffParser.StreamPosition));
-                                processList(riffParser, fourCC, length);
+                                processList(riffParser, listType, length - 4);
                             }
                             else
                             {
@@ -107,12 +107,14 @@ namespace HCW2VideoDecoder
                         }
                     }
                 }
-
-                riffParser.CloseFile();
             }
             catch (Exception exc)
             {
                 m_conversionStatus.AddLogEntry(string.Format("[Error] {0}", exc.ToString()));
+            }
+            finally
+            {
+                riffParser.CloseFile();
             }
 
             m_conversionStatus.AddLogEntry(string.Format("[Info] --- {0} HCW2 Frames Have Been Indexed Successfully ---", m_frameIndex.Count));
@@ -137,13 +139,15 @@ namespace HCW2VideoDecoder
                 // Read the main header containing information about the video
                 decodeHeader.ProcessMainAVI();
 
-                reader.CloseFile();
-
                 return decodeHeader;
             }
             catch
             {
                 throw new Exception("Error Reading Header");
+            }
+            finally
+            {
+                reader.CloseFile();
             }
         }
 

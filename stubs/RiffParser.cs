@@ -56,9 +56,15 @@ namespace RiffParserDemo2
             m_dataSize = riffSize - 4;
         }
 
+        /// <summary>
+        /// Closes the file, if one was opened.
+        /// </summary>
         public void CloseFile()
         {
-            m_reader.Close();
+            if (m_reader != null)
+            {
+                m_reader.Close();
+            }
         }
 
         /// <summary>

@@ -199,15 +199,16 @@ namespace HCW2VideoDecoder
         }
 
         /// <summary>
-        /// Draws the frame named by the text box. Non-numeric text makes Convert.ToInt32 throw. An
-        /// index at or past FrameIndex.Count draws nothing and leaves the previous image in place.
+        /// Draws the frame named by the text box. Non-numeric text makes Convert.ToInt32 throw. A
+        /// negative index, or one at or past FrameIndex.Count, draws nothing and leaves the previous
+        /// image in place.
         /// </summary>
         private void DrawTarget()
         {
             // Get requested frame index
             int frameIndex = Convert.ToInt32(txtFrameIndex.Text);
 
-            if (frameIndex < m_reader.FrameIndex.Count)
+            if (frameIndex >= 0 && frameIndex < m_reader.FrameIndex.Count)
             {
                 // Read in the frame at the given index
                 byte[] frameBuffer = m_reader.ReadFrame(frameIndex);
@@ -298,7 +299,11 @@ namespace HCW2VideoDecoder
                     }
                 }
 
-                pictureTarget.Image = targetBitmap;
+                // The bitmap shown before is disposed once the new one replaces it.
+                using (pictureTarget.Image)
+                {
+                    pictureTarget.Image = targetBitmap;
+                }
             }
         }
 

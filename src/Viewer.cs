@@ -268,18 +268,12 @@ namespace HCW2VideoDecoder
                 }
 
                 // Substitution happens before decoding, so hidden planes also pass through the
-                // HCW2 transforms.
+                // HCW2 transforms. Unchecked, the planes are shown as they were read.
                 if (checkDecodeHCW2.Checked)
                 {   // Modify the planes as required by this specific video format
                     lumaPlane = HCW2Processor.GetYV12LumaPlane(lumaPlane, frameWidth, frameHeight);
                     chromaUPlane = HCW2Processor.GetYV12ChromaPlane(chromaUPlane, frameWidth, frameHeight);
                     chromaVPlane = HCW2Processor.GetYV12ChromaPlane(chromaVPlane, frameWidth, frameHeight);
-                }
-                else
-                {   // Just use the given plane data for viewing
-                    lumaPlane = lumaPlane;
-                    chromaUPlane = chromaUPlane;
-                    chromaVPlane = chromaVPlane;
                 }
 
                 // Draw the YUV data using GDI+ Graphics to a Bitmap

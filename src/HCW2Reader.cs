@@ -157,9 +157,7 @@ namespace HCW2VideoDecoder
         /// </summary>
         public void ProcessList(RiffParser rp, int FourCC, int length)
         {
-            string debugStr = RiffParser.FromFourCC(FourCC);
-            
-            debugStr = string.Format("[Info] Found LIST Element, Type: {0}, Length: {1}, Position: {2}", debugStr, length, rp.StreamPosition);
+            string debugStr = string.Format("[Info] Found LIST Element, Type: {0}, Length: {1}, Position: {2}", RiffParser.FromFourCC(FourCC), length, rp.StreamPosition);
 
             m_conversionStatus.AddLogEntry(debugStr);
 
@@ -208,7 +206,7 @@ namespace HCW2VideoDecoder
                 // Skip the data, we just want to find the offsets and lengths, no need to read it right now
                 rp.SkipData(length);
 
-                // Increate the frame count for every chunk data we find, represents 1 frame
+                // Increase the frame count for every chunk data we find, represents 1 frame
                 m_frameCount++;
             }
             else
